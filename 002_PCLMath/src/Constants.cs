@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Chartreuse.FractionGrids.Common;
 
 namespace PCLMath
 {

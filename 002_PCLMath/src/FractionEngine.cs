@@ -214,7 +214,7 @@ namespace PCLMath
                 if (!_settings.GetNegativeAllowance())
                 {
                     long t;
-                    string[] d;
+                    List<PolynomMember> d;
                     try
                     {
                         // An evaluation failure returns null, so callers must handle a null

@@ -41,6 +41,11 @@ namespace PCLMath
             return Resource.FractionTestGroupDescription;
         }
         
+        public void AddQuiz(IQuiz quiz)
+        {
+            this._quizes.Add(quiz);
+        }
+        
         public List<IQuiz> GetQuizes()
         {
             // The live list is returned, so callers who change it change this group.

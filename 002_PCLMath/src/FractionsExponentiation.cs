@@ -585,5 +585,239 @@ namespace PCLMath
             return false;
         }
     }
+
+    /// <summary>
+    /// Power of a power quiz: the weight of its settings picks FractionExpPowerEntity, (a^b)^c.
+    /// </summary>
+    public class ExpPropsArithmeticTest : QuizInfrastructure.IQuiz
+    {
+        public string GetDescription()
+        {
+            return Resource.ExpPropsArithmeticTestDescription;
+        }
+
+        public string GetKey()
+        {
+            return "Exp" + this.GetType().ToString();
+        }
+
+        public List<QuizInfrastructure.StatementModel> GetQuestions()
+        {
+            List<QuizInfrastructure.StatementModel> ret = new List<QuizInfrastructure.StatementModel>();
+
+            var eng = new FractionEngine(new ExpPropsArithmeticStatements());
+
+            for (int i = 0; i < 10; i++)
+            {
+                var statement = eng.GenerateStatement(false, true);
+
+                Fraction fr;
+
+                try
+                {
+                    var evaluator = new Evaluator();
+                    fr = evaluator.EvaluateExpression(statement.GetPolynomChain()).Simplify();
+
+                }
+                catch
+                {
+                    i--;
+                    continue;
+                }
+
+                string html = String.Format(Resource.StatementHTML, Resource.HeightScript, statement.ToHTMLString(true));
+
+                if (ret.Any(it => it.HTML == html))
+                {
+                    i--;
+                    continue;
+                }
+
+                string html2 = "";
+
+                ret.Add(new QuizInfrastructure.StatementModel()
+                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = html2, FractionAnswer = fr.ToJSON(), HideFraction = "No" });
+            }
+            return ret;
+        }
+
+        public string GetTitle()
+        {
+            return Resource.ExpPropsArithmeticTestTitle;
+        }
+
+        public string GetUniqueId()
+        {
+            return "1" + this.GetType().ToString();
+        }
+
+        public string GetImagePath()
+        {
+
+            return "/Assets/exp.png";
+        }
+
+        public string GetHardness()
+        {
+            return "✩✩";
+        }
+
+        public string GetTaskDescription()
+        {
+            return Resource.TaskDescEvaluate;
+        }
+    }
+    #endregion
+
+    #region Order
+
+    /// <summary>
+    /// Order-of-operations settings: weight 13 over a lower bound of 12 picks
+    /// FractionExpArithmeticCompositeEntity, with exponents from 0 to 2 of either sign.
+    /// </summary>
+    public class ExpOrderArithmeticStatements : IFractionQuizGenerationSettings
+    {
+        public IFractionQuizGenerationSettings GetExpSettings()
+        {
+            return new Exp02PlusMinusSimpleStatements();
+        }
+
+        public int GetMinWhole()
+        {
+            return 1;
+        }
+
+        public bool GetBeautifulDivision()
+        {
+            return false;
+        }
+
+        public int GetLowerBound()
+        {
+            return 12;
+        }
+
+        public int GetMaxDenominator()
+        {
+            return 10;
+        }
+
+        public int GetMaxMemberCount()
+        {
+            return 2;
+        }
+
+        public int GetMaxNumerator()
+        {
+            return 0;
+        }
+
+        public int GetMaxWhole()
+        {
+            return 10;
+        }
+
+        public bool GetNegativeAllowance()
+        {
+            return false;
+        }
+
+        public int GetOverallWeight()
+        {
+            return 13;
+        }
+
+        public int GetUpperBound()
+        {
+            return Int32.MaxValue;
+        }
+
+        public bool IsDecimal()
+        {
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// Order of operations quiz: a sum or difference of products and quotients of powers.
+    /// </summary>
+    public class ExpOrderArithmeticTest : QuizInfrastructure.IQuiz
+    {
+        public string GetDescription()
+        {
+            return Resource.ExpOrderArithmeticTestDescription;
+        }
+
+        public string GetKey()
+        {
+            return "Exp" + this.GetType().ToString();
+        }
+
+        public List<QuizInfrastructure.StatementModel> GetQuestions()
+        {
+            List<QuizInfrastructure.StatementModel> ret = new List<QuizInfrastructure.StatementModel>();
+
+            var eng = new FractionEngine(new ExpOrderArithmeticStatements());
+
+            for (int i = 0; i < 10; i++)
+            {
+                var statement = eng.GenerateStatement(false, true);
+
+                Fraction fr;
+
+                try
+                {
+                    var evaluator = new Evaluator();
+                    fr = evaluator.EvaluateExpression(statement.GetPolynomChain()).Simplify();
+
+                }
+                catch
+                {
+                    i--;
+                    continue;
+                }
+
+                string html = String.Format(Resource.StatementHTML, Resource.HeightScript, statement.ToHTMLString(true));
+
+                if (ret.Any(it => it.HTML == html))
+                {
+                    i--;
+                    continue;
+                }
+
+                string html2 = "";
+
+                ret.Add(new QuizInfrastructure.StatementModel()
+                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = html2, FractionAnswer = fr.ToJSON(), HideFraction = "No" });
+            }
+            return ret;
+        }
+
+        public string GetTitle()
+        {
+            return Resource.ExpOrderArithmeticTestTitle;
+        }
+
+        public string GetUniqueId()
+        {
+            return "1" + this.GetType().ToString();
+        }
+
+        public string GetImagePath()
+        {
+
+            return "/Assets/exp.png";
+        }
+
+        public string GetHardness()
+        {
+            return "✩✩✩";
+        }
+
+        public string GetTaskDescription()
+        {
+            return Resource.TaskDescEvaluate;
+        }
+    }
     #endregion
 }

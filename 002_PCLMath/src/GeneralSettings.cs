@@ -1,6 +1,19 @@
 namespace PCLMath
 {
     /// <summary>
+    /// Rules SimpleEngine builds a linear equation by.
+    /// </summary>
+    public interface IGeneralSettings
+    {
+        int getmaxFactor();
+        int getmaxVar();
+        int getminFactor();
+        int getsimilarVarCount();
+        int getleftCount();
+        int getrightCount();
+    }
+
+    /// <summary>
     /// Minimal equation settings: factor range collapses to 1, at most one x term, two terms per
     /// side.
     /// </summary>

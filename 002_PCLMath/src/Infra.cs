@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PCLMath;
-using Chartreuse.FractionGrids.Common;
 
 namespace PCLMath
 {

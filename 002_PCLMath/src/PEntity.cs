@@ -5,7 +5,6 @@ using System.Text;
 
 using Newtonsoft.Json;
 
-using Chartreuse.FractionGrids.Common;
 
 namespace PCLMath
 {

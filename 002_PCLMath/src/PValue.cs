@@ -1,4 +1,3 @@
-using Chartreuse.FractionGrids.Common;
 
 namespace PCLMath
 {

@@ -4,6 +4,13 @@ using System.Text;
 
 namespace PCLMath
 {
+    public enum PolynomMemberType
+    {
+        Member,
+        Operation,
+        Polynom
+    }
+
     public abstract class PolynomMember
     {
         public abstract PolynomMemberType getMemberType();
@@ -86,7 +93,7 @@ namespace PCLMath
                 else
                 {
                     p.Body.Add(m1);
-                    p.Body.Add(new Operation() { operation = Constants.add });
+                    p.Body.Add(new Operation() { operation = Constants.plus });
                     p.Body.Add(m2);
                 }
                 return p;
@@ -127,7 +134,7 @@ namespace PCLMath
                 else
                 {
                     p.Body.Add(m1);
-                    p.Body.Add(new Operation() { operation = Constants.sub });
+                    p.Body.Add(new Operation() { operation = Constants.minus });
                     p.Body.Add(m2);
                 }
                 return p;
@@ -266,7 +273,7 @@ namespace PCLMath
         {
             Member ret = Constants.ZeroMember;
 
-            Operation op = new Operation() { operation = Constants.add };
+            Operation op = new Operation() { operation = Constants.plus };
 
             foreach (PolynomMember pm in Body)
             {
@@ -274,7 +281,7 @@ namespace PCLMath
                 {
                     case PolynomMemberType.Member:
                         {
-                            if (op.operation == Constants.add)
+                            if (op.operation == Constants.plus)
                             {
 
                                 // Member entries must really be Member instances, since the cast
@@ -282,7 +289,7 @@ namespace PCLMath
                                 ret = AbsoluteAdd(ret, (Member)(pm));
                             }
 
-                            if (op.operation == Constants.sub)
+                            if (op.operation == Constants.minus)
                             {
 
                                 ret = AbsoluteSubtract(ret, (Member)pm);

@@ -38,12 +38,12 @@ namespace PCLMath
                 // 3·x" rather than "+ -3·x".
                 if (b.Sign < 0)
                 {
-                    AddToChain(new OperationSingleEntity(new Operation() { operation = Constants.sub }));
+                    AddToChain(new OperationSingleEntity(new Operation() { operation = Constants.minus }));
                     AddToChain(new FractionSingleEntity() { Data = b * (-1) });
                 }
                 else
                 {
-                    AddToChain(new OperationSingleEntity(new Operation() { operation = Constants.add }));
+                    AddToChain(new OperationSingleEntity(new Operation() { operation = Constants.plus }));
                     AddToChain(new FractionSingleEntity() { Data = b });
                 }
 
@@ -59,13 +59,13 @@ namespace PCLMath
             {
                 if (c.Sign < 0)
                 {
-                    AddToChain(new OperationSingleEntity(new Operation() { operation = Constants.sub }));
+                    AddToChain(new OperationSingleEntity(new Operation() { operation = Constants.minus }));
                     AddToChain(new FractionSingleEntity() { Data = c * (-1) });
 
                 }
                 else
                 {
-                    AddToChain(new OperationSingleEntity(new Operation() { operation = Constants.add }));
+                    AddToChain(new OperationSingleEntity(new Operation() { operation = Constants.plus }));
                     AddToChain(new FractionSingleEntity() { Data = c });
                 }
             }

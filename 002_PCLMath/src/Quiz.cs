@@ -44,11 +44,11 @@ namespace PCLMath
         }
 
         /// <summary>
-        /// The quiz set is fixed at construction, and adding a quiz always throws.
+        /// The quiz set is filled at construction; a quiz added here goes to the end of the list.
         /// </summary>
         public void AddQuiz(QuizInfrastructure.IQuiz quiz)
         {
-            throw new NotImplementedException();
+            _quizes.Add(quiz);
         }
 
 
@@ -608,7 +608,7 @@ namespace PCLMath
 
         public void AddQuiz(QuizInfrastructure.IQuiz quiz)
         {
-            throw new NotImplementedException();
+            _quizes.Add(quiz);
         }
 
 
@@ -876,8 +876,8 @@ namespace PCLMath
 
             QuadraticEquationEngine engine = new QuadraticEquationEngine(new SimpleQuadraEqStatements());
 
-            // The right side of every quadratic statement is rendered as the constant 1.
-            Fraction _1 = new Fraction(1);
+            // The right side of every quadratic statement is rendered as the constant 0.
+            Fraction _0 = 0;
 
             for (int i = 0; i < 10; i++)
             {
@@ -886,7 +886,7 @@ namespace PCLMath
                 // empty.
                 PEntity entity = engine.GenerateStatement(true);
 
-                string str = entity.ToHTMLString(true) + Resource.EqualsSignTemplate + _1.ToHTMLString(false);
+                string str = entity.ToHTMLString(true) + Resource.EqualsSignTemplate + _0.ToHTMLString(false);
                 string StatementHTML = string.Format(Resource.StatementHTML, Resource.HeightScript, str);
                 string HTML2 = "";
 
@@ -1021,7 +1021,7 @@ namespace PCLMath
 
             QuadraticEquationEngine engine = new QuadraticEquationEngine(new QuadraFractionEqStatements());
 
-            Fraction _1 = new Fraction(1);
+            Fraction _0 = 0;
 
             for (int i = 0; i < 5; i++)
             {
@@ -1029,7 +1029,7 @@ namespace PCLMath
                 // produced.
                 PEntity entity = engine.GenerateStatement(false);
 
-                string str = entity.ToHTMLString(true) + Resource.EqualsSignTemplate + _1.ToHTMLString(false);
+                string str = entity.ToHTMLString(true) + Resource.EqualsSignTemplate + _0.ToHTMLString(false);
                 string StatementHTML = string.Format(Resource.StatementHTML, Resource.HeightScript, str);
                 string HTML2 = "";
 

@@ -47,7 +47,7 @@ namespace PCLMath
                 if (i != count - 1)
                 {
                     int anumber = r.Next(1, 100);
-                    Operation o = new Operation() { operation = (anumber > 50) ? Constants.add : Constants.sub };
+                    Operation o = new Operation() { operation = (anumber > 50) ? Constants.plus : Constants.minus };
                     poly.Body.Add(o);
 
                 }
@@ -91,7 +91,7 @@ namespace PCLMath
                 Member m = new Member() { Factor = num, isVariable = isVar, Value = val };
                 right.Body.Add(m);
 
-                Operation o = new Operation() { operation = Constants.add };
+                Operation o = new Operation() { operation = Constants.plus };
                 right.Body.Add(o);
             }
 
@@ -107,7 +107,7 @@ namespace PCLMath
             {
                 if ((rightValue - leftValue) > 0)
                 {
-                    Operation o = new Operation() { operation = Constants.sub };
+                    Operation o = new Operation() { operation = Constants.minus };
                     right.Body.Add(o);
 
                     Member m1 = new Member() { Factor = 1, isVariable = false, Value = (rightValue - leftValue) };
@@ -115,7 +115,7 @@ namespace PCLMath
                 }
                 else
                 {
-                    Operation o = new Operation() { operation = Constants.add };
+                    Operation o = new Operation() { operation = Constants.plus };
                     right.Body.Add(o);
 
                     Member m1 = new Member() { Factor = 1, isVariable = false, Value = (leftValue - rightValue) };
