@@ -156,7 +156,8 @@ namespace PCLMath
         }
 
         /// <summary>
-        /// Any exponent with Whole 0 returns 1, including pure fractional exponents such as 1/2,
+        /// The exponent is read in proper form, so an improper whole such as 2/1 counts as 2. Any
+        /// exponent with Whole 0 then returns 1, including pure fractional exponents such as 1/2,
         /// and zero to that power throws. A negative exponent is handled by inverting the base. An
         /// integer exponent multiplies repeatedly and stays exact. Otherwise the result goes
         /// through double and decimal, so precision is lost, and the double path uses the original
@@ -164,7 +165,7 @@ namespace PCLMath
         /// </summary>
         public override PolynomMember Pow(PolynomMember pm)
         {
-            var d = (Fraction)pm;
+            var d = ((Fraction)pm).ToProper();
             // The multiplicative identity: 1 whole, 0/1.
             Fraction res = new Fraction(1, 1, 0, 1);
             if (d.Whole == 0)
@@ -297,8 +298,8 @@ namespace PCLMath
             string whole = res.Whole != 0 ? res.Whole.ToString() : "";
             string openPar = (res.Sign < 0 ? Resource.OpenParenthesis : "");
             string closePar = (res.Sign < 0 ? Resource.CloseParenthesisPlain : "");
-            // With no whole part, no minus sign is rendered.
-            if (whole == "") sign = "";
+            // A zero value is rendered without a minus sign.
+            if (whole == "" && res.Numerator == 0) sign = "";
             if (Trim)
                 openPar = closePar = "";
             // ToDecimal also sets DisplayDecimal to true on this instance.
@@ -407,7 +408,9 @@ namespace PCLMath
                 }
                 else
                 {
-                    newValue = new Fraction(1, long.Parse(Whole), long.Parse(Numerator), long.Parse(Denominator));
+                    // The sign comes from the whole part, so -2 2/3 is -8/3.
+                    long whole = long.Parse(Whole);
+                    newValue = new Fraction(Math.Sign(whole), Math.Abs(whole), long.Parse(Numerator), long.Parse(Denominator));
                 }
                 return newValue;
             }
