@@ -185,6 +185,10 @@ namespace QMath.Console
         {
             if (element is VisualElement visual)
             {
+                if (visual.IsPlatformEnabled)
+                {
+                    return;
+                }
                 visual.IsPlatformEnabled = true;
             }
             if (element is ListView list)
