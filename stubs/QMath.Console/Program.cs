@@ -83,8 +83,7 @@ namespace QMath.Console
             }
             if (platform.LastScroll != null)
             {
-                var rows = StandInPlatform.Visible(page).OfType<ListView>().First();
-                int top = StandInPlatform.Rows(rows).ToList().FindIndex(r => r.Row.BindingContext == ((ITemplatedItemsListScrollToRequestedEventArgs)platform.LastScroll).Item) + 1;
+                int top = StandInPlatform.Rows(platform.List).ToList().FindIndex(r => r.Row.BindingContext == ((ITemplatedItemsListScrollToRequestedEventArgs)platform.LastScroll).Item) + 1;
                 Console.WriteLine($"(scrolled to row {top})");
                 platform.LastScroll = null;
             }

@@ -106,7 +106,10 @@ namespace QMath.Console
                 .SelectMany(group => Enumerable.Range(0, group.Count).Select(i => (group.HeaderContent, group[i])));
         }
 
-        ListView List => Visible(CurrentPage).OfType<ListView>().First();
+        /// <summary>
+        /// The list of the page shown.
+        /// </summary>
+        public ListView List => Visible(CurrentPage).OfType<ListView>().First();
 
         /// <summary>
         /// Taps row number (from 1) of the page's list, as a renderer reports a tap.

@@ -34,7 +34,7 @@ namespace QMath.Tests
 
         Page Page => platform.CurrentPage;
 
-        List<(Cell Header, Cell Row)> Rows => StandInPlatform.Rows(StandInPlatform.Visible(Page).OfType<ListView>().First()).ToList();
+        List<(Cell Header, Cell Row)> Rows => StandInPlatform.Rows(platform.List).ToList();
 
         StatementModel Row(int number) => (StatementModel)Rows[number - 1].Row.BindingContext;
 
