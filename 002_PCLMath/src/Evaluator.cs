@@ -74,8 +74,9 @@ namespace PCLMath
 
         /// <summary>
         /// Decides whether the stacked operation must run before the incoming one is pushed. 1 and
-        /// 2 flush everything down to a 5. 3, 4 and 7 flush only 3, 4 and 7, so they are all equal
-        /// precedence and left-associative, 7 included. Example: 2^3^2 = (2^3)^2 = 64.
+        /// 2 flush everything down to a 5. 3 and 4 flush only 3, 4 and 7, so they are equal
+        /// precedence and left-associative. 7 flushes nothing, so it binds tighter and is
+        /// right-associative. Examples: 2•3^2 = 18, 2^3^2 = 2^(3^2) = 512.
         /// </summary>
         private bool OperatorCausesEvaluation(Operation op, Operation prevOp)
         {
@@ -88,7 +89,6 @@ namespace PCLMath
                     break;
                 case 3:
                 case 4:
-                case 7:
                     ce = (prevOp.operation == 3) || (prevOp.operation == 4) || (prevOp.operation == 7);
                     break;
                 case 6:

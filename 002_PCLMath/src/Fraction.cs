@@ -156,19 +156,18 @@ namespace PCLMath
         }
 
         /// <summary>
-        /// The exponent is read in proper form, so an improper whole such as 2/1 counts as 2. Any
-        /// exponent with Whole 0 then returns 1, including pure fractional exponents such as 1/2,
-        /// and zero to that power throws. A negative exponent is handled by inverting the base. An
-        /// integer exponent multiplies repeatedly and stays exact. Otherwise the result goes
-        /// through double and decimal, so precision is lost, and the double path uses the original
-        /// base rather than the inverted one.
+        /// The exponent is read in proper form, so an improper whole such as 2/1 counts as 2. A zero
+        /// exponent returns 1, and zero to that power throws. A negative exponent is handled by
+        /// inverting the base. An integer exponent multiplies repeatedly and stays exact. Otherwise,
+        /// as for 1/2, the result goes through double and decimal, so precision is lost; that path
+        /// takes the original base, as the exponent's decimal carries its sign.
         /// </summary>
         public override PolynomMember Pow(PolynomMember pm)
         {
             var d = ((Fraction)pm).ToProper();
             // The multiplicative identity: 1 whole, 0/1.
             Fraction res = new Fraction(1, 1, 0, 1);
-            if (d.Whole == 0)
+            if (d.Whole == 0 && d.Numerator == 0)
             {
                 if (Whole == 0 & Numerator == 0)
                     throw new ArithmeticException("Unable to raise zero to this power.");
@@ -238,16 +237,16 @@ namespace PCLMath
         }
 
         /// <summary>
-        /// Splits the invariant-culture text at the dot. Example: 12.345 becomes 12 345/1000. Floor
-        /// rounds negatives down, so -1.5 gives whole 2 rather than 1; the digits after the dot are
-        /// still added as a positive numerator.
+        /// Splits the invariant-culture text at the dot. Example: 12.345 becomes 12 345/1000, and
+        /// -1.5 becomes -1 5/10. More than 18 places are rounded away, as a long holds no more.
         /// </summary>
         public static implicit operator Fraction(decimal val)
         {
+            val = Math.Round(val, 18);
             //Create string of what u want there to be i.e. 12.345
             string str = val.ToString(CultureInfo.InvariantCulture);
-            //Floor val as long - 12
-            long whole = (long)Math.Floor(val);
+            //Truncate val as long - 12
+            long whole = (long)Math.Truncate(val);
             //Find position of "." in str, if there is none the value is a whole number
             int dotPos = str.IndexOf(".", System.StringComparison.Ordinal);
             if (dotPos < 0)
@@ -302,9 +301,9 @@ namespace PCLMath
             if (whole == "" && res.Numerator == 0) sign = "";
             if (Trim)
                 openPar = closePar = "";
-            // ToDecimal also sets DisplayDecimal to true on this instance.
+            // ToDecimal also sets DisplayDecimal to true on this instance. Its sign is shown by sign.
             if (DisplayDecimal)
-                return String.Format(Resource.WholePartHTMLTemplate, sign, ToDecimal(), openPar, closePar);
+                return String.Format(Resource.WholePartHTMLTemplate, sign, Math.Abs(ToDecimal()), openPar, closePar);
             else
             {
                 if (res.Numerator != 0)
@@ -340,9 +339,8 @@ namespace PCLMath
             // Reading the value has a side effect: from then on the fraction renders as a decimal
             // in ToHTMLString.
             DisplayDecimal = true;
-            // Example: 1 3/4 → (1*4+3)/4 = 1.75. Sign multiplies only the whole part, so a
-            // negative mixed number such as -1 3/4 gives -0.25.
-            return ((decimal)Sign * (decimal)Whole * (decimal)Denominator + (decimal)Numerator) /
+            // Example: 1 3/4 → (1*4+3)/4 = 1.75, and -1 3/4 gives -1.75.
+            return (decimal)Sign * ((decimal)Whole * (decimal)Denominator + (decimal)Numerator) /
                    (decimal)Denominator;
         }
     }
@@ -431,8 +429,8 @@ namespace PCLMath
         ///             value less than zero means a is less than b </returns>
         public static int CompareFrac(Fraction a, Fraction b)
         {
-            // Sign is never 0, so equal fractions compare as 1, which reads as greater.
-            return (int)(a - b).Sign;
+            // Sign is never 0, so equal fractions are found first.
+            return a.EqualsTo(b) ? 0 : (int)(a - b).Sign;
         }
     }
 }

@@ -202,6 +202,8 @@ namespace PCLMath
                     {
                         FractionEngine subordinate = new FractionEngine(_settings.GetExpSettings());
                         var e = subordinate.GenerateStatement();
+                        // A failed exponent fails the whole statement, as an evaluation failure does.
+                        if (e == null) return null;
                         e.IsExponent = true;
                         x.ReplaceWith(e);
                     }

@@ -116,7 +116,7 @@ namespace PCLMath
 		public static bool IsDecimalNumeric(String s)
 		{
 			decimal temp;
-			return Decimal.TryParse(s.Replace(',', '.'), System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out temp);
+			return Decimal.TryParse(s.Replace(',', '.'), System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture, out temp);
 		}
 				
 
@@ -151,8 +151,8 @@ namespace PCLMath
 		}
 
 		/// <summary>
-		/// Lists divisors in ascending order, e.g. 12 -&gt; 1, 2, 3, 4, 6, 12. For 1 the result
-		/// holds 1 twice; for 0 only 1 is returned.
+		/// Lists divisors in ascending order, e.g. 12 -&gt; 1, 2, 3, 4, 6, 12. For 0 and 1 only 1 is
+		/// returned.
 		/// </summary>
 		public static List<long> Divisors(long num)
 		{
@@ -167,7 +167,7 @@ namespace PCLMath
 				}
 			}
 
-			if (num != 0)
+			if (num != 0 && num != 1)
 			{
 				result.Add(num);
 			}

@@ -160,9 +160,8 @@ namespace PCLMath
 
 		public bool HasPendingInitialize()
 		{
-			// Recurses into every child; leaf children have no chain, so this throws once it
-			// reaches them.
-			return _chain.Where(i => i.HasPendingInitialize()).Count() > 0;
+			// A leaf answers with its own flag; any other entity recurses into every child.
+			return _chain == null ? pendingInitialize : _chain.Where(i => i.HasPendingInitialize()).Count() > 0;
 		}
 
 		/// <summary>

@@ -55,6 +55,22 @@ namespace PCLMath
         }
 
 
+        /// <summary>
+        /// The sum of the signed factors of a side's x terms.
+        /// </summary>
+        private static double XFactor(Polynom poly)
+        {
+            double factor = 0;
+            int op = Constants.plus;
+            foreach (PolynomMember pm in poly.Body)
+            {
+                if (pm is Operation)
+                    op = ((Operation)pm).operation;
+                else if (((Member)pm).isVariable)
+                    factor += op == Constants.minus ? -((Member)pm).Factor : ((Member)pm).Factor;
+            }
+            return factor;
+        }
 
         /// <summary>
         /// Picks x, fills both sides, then appends a constant to the right so that both sides
@@ -97,6 +113,10 @@ namespace PCLMath
 
             GeneratePolynom(ref right, rules.getrightCount(), variable, rules);
 
+            // Equal x factors on both sides would make every x a solution, so such an equation is
+            // drawn again.
+            if (XFactor(left) == XFactor(right))
+                return GenerateEq(rules);
 
             // Both sides are evaluated with x substituted.
             leftValue = left.AbsoluteCalculate().Value;

@@ -97,7 +97,7 @@ namespace QMath
                             {
                                 // Decimal entry: a comma is treated as the decimal point, so "2,5"
                                 // parses as 2.5.
-                                tryFraction = (Fraction)decimal.Parse(item.W.Trim().Replace(',', '.'), System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture);
+                                tryFraction = (Fraction)decimal.Parse(item.W.Trim().Replace(',', '.'), System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture);
                             }
                             else
                             {
@@ -247,8 +247,9 @@ namespace QMath
             
             // Runs on every appearance, so returning to this page replaces the worksheet.
             GenerateNewSet();
-            // Added on each appearance, so repeated appearances add duplicate toolbar buttons.
-            ToolbarItems.Add(new ToolbarItem(AppResources.txtNewSet, "", DoNewSet));
+            // Added on the first appearance only, so the page keeps one New Set button.
+            if (ToolbarItems.Count == 0)
+                ToolbarItems.Add(new ToolbarItem(AppResources.txtNewSet, "", DoNewSet));
         }
         private async void DoNewSet()
         {

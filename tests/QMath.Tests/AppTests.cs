@@ -50,6 +50,7 @@ namespace QMath.Tests
             Assert.Equal(new[] { "Arithmetic", "Equations", "Exponentiation", "Fractions" }, headers);
             Assert.Equal(groups.SelectMany(g => g.GetQuizes()).Select(q => (q.GetTitle(), q.GetHardness())),
                 Rows.Select(r => (((TextCell)r.Row).Text, ((TextCell)r.Row).Detail)));
+            Assert.All(Rows, r => Assert.Same(r.Row.BindingContext, QMath.Data.SampleDataSource.GetItemAsync(((QMath.Data.SampleDataItem)r.Row.BindingContext).UniqueId).Result));
         }
 
         [Fact]
@@ -80,6 +81,19 @@ namespace QMath.Tests
             platform.Press("Check");
 
             Assert.Equal(new[] { "V", "X", "X" }, new[] { Row(1), Row(2), Row(3) }.Select(r => r.AnswerQuality));
+        }
+
+        [Fact]
+        public void CheckAcceptsANegativeDecimalAnswer()
+        {
+            Open("Powers");
+            Row(1).FractionAnswer = Row(2).FractionAnswer = new Fraction(-1, 2, 1, 2).ToJSON();
+
+            platform.Type(1, 1, "-2.5");
+            platform.Type(2, 1, "-2,5");
+            platform.Press("Check");
+
+            Assert.Equal(new[] { "V", "V" }, new[] { Row(1), Row(2) }.Select(r => r.AnswerQuality));
         }
 
         [Theory]

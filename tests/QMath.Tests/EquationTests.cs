@@ -21,6 +21,7 @@ namespace QMath.Tests
 
                 Assert.Equal(equation.Left.AbsoluteCalculate().Value, equation.Right.AbsoluteCalculate().Value);
                 Assert.True(Shown.Holds(equation.ToString(), (long)equation.variable), equation.ToStringDebug());
+                Assert.False(Shown.Holds(equation.ToString(), (long)equation.variable + 1), equation.ToStringDebug());
                 Assert.Contains(equation.Left.Body.Concat(equation.Right.Body), m => m is Member member && member.isVariable);
             }
         }

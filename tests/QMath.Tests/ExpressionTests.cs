@@ -21,6 +21,8 @@ namespace QMath.Tests
             Assert.Equal(new Rational(3, 1), Evaluate(10L, Constants.minus, 4L, Constants.minus, 3L));
             Assert.Equal(new Rational(2, 1), Evaluate(8L, Constants.div, 2L, Constants.div, 2L));
             Assert.Equal(new Rational(17, 1), Evaluate(1L, Constants.plus, 2L, Constants.power, 4L));
+            Assert.Equal(new Rational(18, 1), Evaluate(2L, Constants.mul, 3L, Constants.power, 2L));
+            Assert.Equal(new Rational(512, 1), Evaluate(2L, Constants.power, 3L, Constants.power, 2L));
             Assert.Equal(new Rational(-1, 4), Evaluate(2L, Constants.power, Constants.open, 0L, Constants.minus, 2L, Constants.close, Constants.mul, Constants.open, 0L, Constants.minus, 1L, Constants.close));
         }
 
@@ -108,6 +110,7 @@ namespace QMath.Tests
             Assert.Equal("(-2)^2", Plain(power.ToHTMLString(true)));
             Assert.Equal(new Rational(4, 1), Rational.Of(power.GetValue().FractionValue));
             Assert.False(new FractionAddEntity().GetValue().IsCalulated);
+            Assert.True(new FractionAddEntity().HasPendingInitialize());
         }
     }
 }

@@ -36,6 +36,8 @@ namespace QMath.Tests
             Assert.Equal(new Rational(-8, 1), R((Fraction)((Fraction)(-2)).Pow((Fraction)3)));
             Assert.Equal(new Rational(1, 1), R((Fraction)((Fraction)7).Pow((Fraction)0)));
             Assert.Throws<ArithmeticException>(() => ((Fraction)0).Pow((Fraction)0));
+            Assert.Equal(new Rational(2, 1), R((Fraction)((Fraction)4).Pow(new Fraction(1, 0, 1, 2))));
+            Assert.Equal(new Rational(0, 1), R((Fraction)((Fraction)0).Pow(new Fraction(1, 0, 1, 2))));
         }
 
         [Fact]
@@ -52,7 +54,10 @@ namespace QMath.Tests
 
             Assert.Equal(new Rational(12345, 1000), R(12.345m));
             Assert.Equal(new Rational(-7, 1), R(-7m));
+            Assert.Equal(new Rational(-3, 2), R(-1.5m));
+            Assert.Equal(new Rational(333333333333333333, 1000000000000000000), R(1m / 3m));
             Assert.Equal(1.75m, new Fraction(1, 1, 3, 4).ToDecimal());
+            Assert.Equal(-1.75m, new Fraction(-1, 1, 3, 4).ToDecimal());
             Assert.Equal(new Rational(-11, 4), Rational.OfJson(new Fraction(-1, 2, 3, 4).ToJSON()));
             Assert.Throws<Exception>(() => new Fraction(1, 1, 1, 0));
         }
@@ -65,6 +70,7 @@ namespace QMath.Tests
             Assert.Equal("-2 3/4", Plain(new Fraction(-1, 2, 3, 4).ToHTMLString(true)));
             Assert.Equal("0", Plain(new Fraction(-1, 0, 0, 5).ToHTMLString(true)));
             Assert.Equal("2.5", Plain(((Fraction)2.5m).ToHTMLString(true)));
+            Assert.Equal("-2.5", Plain(((Fraction)(-2.5m)).ToHTMLString(true)));
         }
 
         [Fact]
@@ -87,6 +93,7 @@ namespace QMath.Tests
 
             Assert.True(FractionService.CompareFrac(new Fraction(1, 0, 1, 2), new Fraction(1, 0, 1, 3)) > 0);
             Assert.True(FractionService.CompareFrac(new Fraction(1, 0, 1, 3), new Fraction(1, 0, 1, 2)) < 0);
+            Assert.Equal(0, FractionService.CompareFrac(new Fraction(1, 0, 1, 2), new Fraction(1, 0, 2, 4)));
         }
     }
 }

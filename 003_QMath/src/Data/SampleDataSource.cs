@@ -108,8 +108,7 @@ namespace QMath.Data
         {
             await _sampleDataSource.GetSampleDataAsync();
             // Simple linear search is acceptable for small data sets
-            var firstGroup = _sampleDataSource.Groups.First();
-            var matches = firstGroup.Where((item) => item.UniqueId.Equals(uniqueId));
+            var matches = _sampleDataSource.Groups.SelectMany((group) => group).Where((item) => item.UniqueId.Equals(uniqueId));
             if (matches.Count() == 1) return matches.First();
             return null;
         }
