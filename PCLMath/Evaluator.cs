@@ -7,22 +7,21 @@ namespace PCLMath
     public class Evaluator
     {
         /// <summary>
-        /// Shunting-yard evaluation: operation 5 acts as an opening parenthesis and 6 as a closing
-        /// one. A sentinel 5 is pushed first so the whole expression behaves as if wrapped in
-        /// parentheses.
+        /// Shunting-yard evaluation of operands and Constants operation codes. An opening bracket is
+        /// pushed first as a sentinel, so the whole expression behaves as if wrapped in brackets.
         /// </summary>
         public Fraction EvaluateExpression(List<PolynomMember> Exp)
         {
             Stack<Fraction> values = new Stack<Fraction>();
             Stack<PolynomMember> operations = new Stack<PolynomMember>();
-            operations.Push(new Operation { operation = 5 });
+            operations.Push(new Operation { operation = Constants.open });
 
             int i = 0;
             // The loop runs one step past the last member; that extra step acts as the closing
             // parenthesis for the sentinel and flushes all pending operations.
             while (i <= Exp.Count())
             {
-                if (i == Exp.Count() || (Exp[i].getMemberType() == PolynomMemberType.Operation && (Exp[i] as Operation).operation == 6))
+                if (i == Exp.Count() || (Exp[i].getMemberType() == PolynomMemberType.Operation && (Exp[i] as Operation).operation == Constants.close))
                 {
                     ProcessClosingParenthesis(values, operations);
                     ++i;
@@ -41,13 +40,13 @@ namespace PCLMath
         }
 
         /// <summary>
-        /// Applies stacked operations until the nearest 5 is reached, then discards that 5. A 6
-        /// with no matching 5 runs out the stack and throws.
+        /// Applies stacked operations until the nearest opening bracket is reached, then discards
+        /// it. A closing bracket with no matching opening one runs out the stack and throws.
         /// </summary>
         private void ProcessClosingParenthesis(Stack<Fraction> vStack, Stack<PolynomMember> opStack)
         {
             PolynomMember CurrOp = opStack.Peek();
-            while (CurrOp.getMemberType() == PolynomMemberType.Operation && (CurrOp as Operation).operation != 5)
+            while (CurrOp.getMemberType() == PolynomMemberType.Operation && (CurrOp as Operation).operation != Constants.open)
             {
                 ExecuteOperation(vStack, opStack);
                 CurrOp = opStack.Peek();
@@ -73,25 +72,25 @@ namespace PCLMath
         }
 
         /// <summary>
-        /// Decides whether the stacked operation must run before the incoming one is pushed. 1 and
-        /// 2 flush everything down to a 5. 3 and 4 flush only 3, 4 and 7, so they are equal
-        /// precedence and left-associative. 7 flushes nothing, so it binds tighter and is
-        /// right-associative. Examples: 2•3^2 = 18, 2^3^2 = 2^(3^2) = 512.
+        /// Decides whether the stacked operation must run before the incoming one is pushed. Minus
+        /// and plus flush everything down to an opening bracket. Mul and div flush only mul, div
+        /// and power, so they are equal precedence and left-associative. Power flushes nothing, so
+        /// it binds tighter and is right-associative. Examples: 2•3^2 = 18, 2^3^2 = 2^(3^2) = 512.
         /// </summary>
         private bool OperatorCausesEvaluation(Operation op, Operation prevOp)
         {
             bool ce = false;
             switch (op.operation)
             {
-                case 1:
-                case 2:
-                    ce = prevOp.operation != 5;
+                case Constants.minus:
+                case Constants.plus:
+                    ce = prevOp.operation != Constants.open;
                     break;
-                case 3:
-                case 4:
-                    ce = (prevOp.operation == 3) || (prevOp.operation == 4) || (prevOp.operation == 7);
+                case Constants.mul:
+                case Constants.div:
+                    ce = (prevOp.operation == Constants.mul) || (prevOp.operation == Constants.div) || (prevOp.operation == Constants.power);
                     break;
-                case 6:
+                case Constants.close:
                     ce = true;
                     break;
                 default:
@@ -102,32 +101,32 @@ namespace PCLMath
 
         private void ExecuteOperation(Stack<Fraction> vStack, Stack<PolynomMember> opStack)
         {
-            // The right operand was pushed last, so it is popped first; the order matters for 1, 4
-            // and 7.
+            // The right operand was pushed last, so it is popped first; the order matters for
+            // minus, div and power.
             Fraction fr2 = vStack.Pop();
             Fraction fr1 = vStack.Pop();
             PolynomMember op = opStack.Pop();
-            // An unknown operation code leaves this placeholder, which is 1, as the result.
+            // An unknown operation code leaves this placeholder, which is 0, as the result.
             Fraction res = new Fraction(1, 0, 0, 1);
             switch ((op as Operation).operation)
             {
-                case 2:
+                case Constants.plus:
                     res = fr1.Add(fr2) as Fraction;
                     break;
 
-                case 1:
+                case Constants.minus:
                     res = fr1.Sub(fr2) as Fraction;
                     break;
 
-                case 3:
+                case Constants.mul:
                     res = fr1.Mul(fr2) as Fraction;
                     break;
 
-                case 4:
+                case Constants.div:
                     res = fr1.Div(fr2) as Fraction;
                     break;
 
-                case 7:
+                case Constants.power:
                     res = fr1.Pow(fr2) as Fraction;
                     break;
 
