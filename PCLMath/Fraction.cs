@@ -18,7 +18,7 @@ namespace PCLMath
         /// The getter reduces any stored value to 1 or -1, with 0 counting as positive. Arithmetic
         /// reads the raw field only in Pow.
         /// </summary>
-        public new long Sign
+        public long Sign
         {
             get
             {
@@ -253,12 +253,8 @@ namespace PCLMath
                 return new Fraction(Math.Sign(val), Math.Abs(whole), 0, 1);
             //Num is what is after the dot, in str, 345
             string num = str.Substring(dotPos + 1);
-            int placesAftDot;
             //Get number of decimal places after the dot, which is also length of num i.e. 3
-            if (num == str)
-                placesAftDot = 0;
-            // This assignment always takes effect, overriding the branch above.
-            placesAftDot = num.Length;
+            int placesAftDot = num.Length;
 
             //Rule for decending power multiplication...
             //12 345 / 10^3

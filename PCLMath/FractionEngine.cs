@@ -334,7 +334,6 @@ namespace PCLMath
             // Left operand is value + target and right operand is value, so their difference is
             // target. Example: target 1/2, value 1/4 gives 3/4 − 1/4.
             Fraction value2 = value + target;
-            Fraction value3 = value;
             if (statement.GetChain()[1] is VacantEntity)
             {
                 statement.GetChain()[1].ReplaceWith(new FractionSingleEntity() { Data = value2.ToProper() });
@@ -346,11 +345,11 @@ namespace PCLMath
 
             if (statement.GetChain()[3] is VacantEntity)
             {
-                statement.GetChain()[3].ReplaceWith(new FractionSingleEntity() { Data = value3.ToProper() });
+                statement.GetChain()[3].ReplaceWith(new FractionSingleEntity() { Data = value.ToProper() });
             }
             else
             {
-                SplitEngine(statement.GetChain()[3], value3);
+                SplitEngine(statement.GetChain()[3], value);
             }
         }
 

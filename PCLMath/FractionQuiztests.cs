@@ -49,8 +49,6 @@ namespace PCLMath
                 }
     
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
-                // Add/subtract questions give only one HTML view, so HTML2 stays empty.
-                string html2 = String.Empty;
                 
                 questions.Add(new StatementModel()
                 {
@@ -58,7 +56,8 @@ namespace PCLMath
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    // Add/subtract questions give only one HTML view, so HTML2 stays empty.
+                    HTML2 = String.Empty,
                     FractionAnswer =  fracSol.ToJSON()
                 });
 
@@ -218,7 +217,6 @@ namespace PCLMath
                 }
 
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
-                string html2 = "";
 
                 questions.Add(new StatementModel()
                 {
@@ -226,7 +224,7 @@ namespace PCLMath
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    HTML2 = "",
                     FractionAnswer = fracSol.ToJSON()
                 });
 

@@ -115,13 +115,10 @@ namespace PCLMath
                     continue;
                 }
 
-                string statementWithFontSize = statement.ToHTMLString(true);
-
-                string html = String.Format(Resource.StatementHTML, Resource.HeightScript, statementWithFontSize);
-                string html2 = "";
+                string html = String.Format(Resource.StatementHTML, Resource.HeightScript, statement.ToHTMLString(true));
 
                 ret.Add(new QuizInfrastructure.StatementModel()
-                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = html2, FractionAnswer = fr.ToJSON(), HideFraction = "" });
+                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = "", FractionAnswer = fr.ToJSON(), HideFraction = "" });
             }
             return ret;
         }
@@ -265,13 +262,10 @@ namespace PCLMath
                     continue;
                 }
 
-                string statementWithFontSize = statement.ToHTMLString(true);
-
-                string html = String.Format(Resource.StatementHTML, Resource.HeightScript, statementWithFontSize);
-                string html2 = "";
+                string html = String.Format(Resource.StatementHTML, Resource.HeightScript, statement.ToHTMLString(true));
 
                 ret.Add(new QuizInfrastructure.StatementModel()
-                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = html2, FractionAnswer = fr.ToJSON(), HideFraction = "" });
+                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = "", FractionAnswer = fr.ToJSON(), HideFraction = "" });
             }
             return ret;
         }

@@ -328,10 +328,8 @@ namespace PCLMath
                     continue;
                 }
 
-                string html2 = "";
-
                 ret.Add(new QuizInfrastructure.StatementModel()
-                { StatementText = "", Answer = "", Try = "", HTML = wtf, HTML2 = html2, FractionAnswer = fr.ToJSON(), HideFraction = "" });
+                { StatementText = "", Answer = "", Try = "", HTML = wtf, HTML2 = "", FractionAnswer = fr.ToJSON(), HideFraction = "" });
             }
             return ret;
         }
@@ -478,11 +476,8 @@ namespace PCLMath
                     continue;
                 }
 
-
-                string html2 = "";
-
                 ret.Add(new QuizInfrastructure.StatementModel()
-                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = html2, FractionAnswer = fr.ToJSON(), HideFraction = "No" });
+                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = "", FractionAnswer = fr.ToJSON(), HideFraction = "No" });
             }
             return ret;
         }
@@ -633,10 +628,8 @@ namespace PCLMath
                     continue;
                 }
 
-                string html2 = "";
-
                 ret.Add(new QuizInfrastructure.StatementModel()
-                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = html2, FractionAnswer = fr.ToJSON(), HideFraction = "No" });
+                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = "", FractionAnswer = fr.ToJSON(), HideFraction = "No" });
             }
             return ret;
         }
@@ -785,10 +778,8 @@ namespace PCLMath
                     continue;
                 }
 
-                string html2 = "";
-
                 ret.Add(new QuizInfrastructure.StatementModel()
-                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = html2, FractionAnswer = fr.ToJSON(), HideFraction = "No" });
+                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = "", FractionAnswer = fr.ToJSON(), HideFraction = "No" });
             }
             return ret;
         }

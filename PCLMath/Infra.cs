@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PCLMath;
 
 namespace PCLMath
 {
@@ -63,11 +62,9 @@ namespace PCLMath
 
 		public static Fraction GetNextRandomFraction(IFractionQuizGenerationSettings settings, Fraction border = null)
 		{
-			long temp;
-
 			// Next(Int32.MinValue, Int32.MaxValue) is negative about half the time, giving a
 			// roughly even sign split.
-			long sign = settings.GetNegativeAllowance() ? (rnd.Next(Int32.MinValue, Int32.MaxValue) < 0 ? temp = -1 : temp = 1) : 1;
+			long sign = settings.GetNegativeAllowance() ? (rnd.Next(Int32.MinValue, Int32.MaxValue) < 0 ? -1 : 1) : 1;
 			// A zero maximum forces the whole part to 0 regardless of the minimum; otherwise the
 			// range is inclusive of the maximum.
 			long whole = settings.GetMaxWhole() == 0 ? 0 : rnd.Next(settings.GetMinWhole(), settings.GetMaxWhole() + 1);

@@ -48,15 +48,13 @@ namespace PCLMath
 
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
                 
-                string html2 = "";
-                
                 questions.Add(new StatementModel()
                 {
                     StatementText = "",
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    HTML2 = "",
                     FractionAnswer =  fracSol.ToJSON(),
                     HideFraction = ""
                 });
@@ -130,15 +128,13 @@ namespace PCLMath
 
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
                 
-                string html2 = "";
-                
                 questions.Add(new StatementModel()
                 {
                     StatementText = "",
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    HTML2 = "",
                     FractionAnswer =  fracSol.ToJSON(),
                     HideFraction = ""
                 });
@@ -212,15 +208,13 @@ namespace PCLMath
 
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
                 
-                string html2 = "";
-                
                 questions.Add(new StatementModel()
                 {
                     StatementText = "",
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    HTML2 = "",
                     FractionAnswer =  fracSol.ToJSON(),
                     HideFraction = ""
                 });

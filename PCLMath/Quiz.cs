@@ -115,7 +115,7 @@ namespace PCLMath
                         // the right side of the equation. A zero result is rejected, and any
                         // evaluation failure causes a redraw. Each rejection decrements i, so the
                         // loop runs until ten statements are accepted and has no retry limit.
-                        answer = ((new Evaluator().EvaluateExpression(entity.GetPolynomChain())) as Fraction).Simplify();
+                        answer = new Evaluator().EvaluateExpression(entity.GetPolynomChain()).Simplify();
                         if (answer.EqualsTo(0))
                         {
                             i--;
@@ -140,15 +140,13 @@ namespace PCLMath
                     string s = entity.ToHTMLString(true) + Resource.EqualsSignTemplate + answer.ToHTMLString(false);
                     string HTML = string.Format(Resource.StatementHTML, Resource.HeightScript, s);
 
-                    string t = "";
-
                     result.Add(new QuizInfrastructure.StatementModel
                     {
                         StatementText = "",
                         Answer = "",
                         Try = "",
                         HTML = HTML,
-                        HTML2 = t,
+                        HTML2 = "",
                         FractionAnswer = variable.ToJSON()
                     });
                 }
@@ -213,7 +211,7 @@ namespace PCLMath
                         // Same flow as the addition and subtraction quiz: a zero result or a
                         // failed evaluation is redrawn, and the loop runs until ten statements are
                         // accepted.
-                        answer = ((new Evaluator().EvaluateExpression(entity.GetPolynomChain())) as Fraction).Simplify();
+                        answer = new Evaluator().EvaluateExpression(entity.GetPolynomChain()).Simplify();
                         if (answer.EqualsTo(0))
                         {
                             i--;
@@ -235,15 +233,13 @@ namespace PCLMath
                     string s = entity.ToHTMLString(true) + Resource.EqualsSignTemplate + answer.ToHTMLString(false);
                     string HTML = string.Format(Resource.StatementHTML, Resource.HeightScript, s);
 
-                    string t = "";
-
                     result.Add(new QuizInfrastructure.StatementModel
                     {
                         StatementText = "",
                         Answer = "",
                         Try = "",
                         HTML = HTML,
-                        HTML2 = t,
+                        HTML2 = "",
                         FractionAnswer = variable.ToJSON()
                     });
                 }
@@ -311,7 +307,7 @@ namespace PCLMath
 
                     try
                     {
-                        answer = ((new Evaluator().EvaluateExpression(entity.GetPolynomChain())) as Fraction).Simplify();
+                        answer = new Evaluator().EvaluateExpression(entity.GetPolynomChain()).Simplify();
                         if (answer.EqualsTo(0))
                         {
                             i--;
@@ -333,15 +329,13 @@ namespace PCLMath
                     string s = entity.ToHTMLString(true) + Resource.EqualsSignTemplate + answer.ToHTMLString(false);
                     string HTML = string.Format(Resource.StatementHTML, Resource.HeightScript, s);
 
-                    string t = "";
-
                     result.Add(new QuizInfrastructure.StatementModel
                     {
                         StatementText = "",
                         Answer = "",
                         Try = "",
                         HTML = HTML,
-                        HTML2 = t,
+                        HTML2 = "",
                         FractionAnswer = variable.ToJSON()
                     });
                 }
@@ -410,7 +404,7 @@ namespace PCLMath
                     {
                         // Unlike the other fraction equation quizzes, a zero result is accepted
                         // here, and the evaluated value itself is the answer.
-                        answer = ((new Evaluator().EvaluateExpression(entity.GetPolynomChain())) as Fraction).Simplify();
+                        answer = new Evaluator().EvaluateExpression(entity.GetPolynomChain()).Simplify();
                     }
                     catch
                     {
@@ -735,7 +729,7 @@ namespace PCLMath
                     {
                         // Only evaluation failures are redrawn. Unlike the equation quizzes, a
                         // zero result is kept, and the value is the expected answer.
-                        answer = ((new Evaluator().EvaluateExpression(entity.GetPolynomChain())) as Fraction).Simplify();
+                        answer = new Evaluator().EvaluateExpression(entity.GetPolynomChain()).Simplify();
                     }
                     catch
                     {
@@ -744,7 +738,6 @@ namespace PCLMath
                     }
 
                     string x = string.Format(Resource.StatementHTML, Resource.HeightScript, entity.ToHTMLString(true));
-                    string y = "";
 
                     result.Add(new QuizInfrastructure.StatementModel
                     {
@@ -752,7 +745,7 @@ namespace PCLMath
                         Answer = "",
                         Try = "",
                         HTML = x,
-                        HTML2 = y,
+                        HTML2 = "",
                         FractionAnswer = answer.ToJSON(),
                         HideFraction = ""
                     });
@@ -888,10 +881,8 @@ namespace PCLMath
 
                 string str = entity.ToHTMLString(true) + Resource.EqualsSignTemplate + _0.ToHTMLString(false);
                 string StatementHTML = string.Format(Resource.StatementHTML, Resource.HeightScript, str);
-                string HTML2 = "";
 
-                var ars = entity.Answers;
-                string TheAnswers = Newtonsoft.Json.JsonConvert.SerializeObject(ars);
+                string TheAnswers = Newtonsoft.Json.JsonConvert.SerializeObject(entity.Answers);
 
                 _result.Add(new QuizInfrastructure.StatementModel
                 {
@@ -899,7 +890,7 @@ namespace PCLMath
                     Answer = "",
                     Try = "",
                     HTML = StatementHTML,
-                    HTML2 = HTML2,
+                    HTML2 = "",
                     FractionAnswer = "",
                     MultiFracAnswer = TheAnswers,
                     HideFraction = ""
@@ -1031,10 +1022,8 @@ namespace PCLMath
 
                 string str = entity.ToHTMLString(true) + Resource.EqualsSignTemplate + _0.ToHTMLString(false);
                 string StatementHTML = string.Format(Resource.StatementHTML, Resource.HeightScript, str);
-                string HTML2 = "";
 
-                var ars = entity.Answers;
-                string TheAnswers = Newtonsoft.Json.JsonConvert.SerializeObject(ars);
+                string TheAnswers = Newtonsoft.Json.JsonConvert.SerializeObject(entity.Answers);
 
                 _result.Add(new QuizInfrastructure.StatementModel
                 {
@@ -1042,7 +1031,7 @@ namespace PCLMath
                     Answer = "",
                     Try = "",
                     HTML = StatementHTML,
-                    HTML2 = HTML2,
+                    HTML2 = "",
                     FractionAnswer = "",
                     MultiFracAnswer = TheAnswers,
                     HideFraction = "No"
@@ -1182,8 +1171,6 @@ namespace PCLMath
                     string HTML = string.Format(Resource.StatementHTML, Resource.HeightScript, 
                         string.Format(Resource.GCDQuestionTemplate, x.ToHTMLString(false), y.ToHTMLString(false)));
 
-                    string HTML2 = "";
-
                     // The answer is taken from the whole parts after ToProper. This matches the
                     // operands because GetMaxNumerator of 0 keeps them as whole numbers.
                     var answer = (Fraction)Infra.GCD(x.ToProper().Whole, y.ToProper().Whole);
@@ -1194,7 +1181,7 @@ namespace PCLMath
                         Answer = "",
                         Try = "",
                         HTML = HTML,
-                        HTML2 = HTML2,
+                        HTML2 = "",
                         FractionAnswer = answer.ToJSON(),
                         HideFraction = ""
                     });
@@ -1331,8 +1318,6 @@ namespace PCLMath
                     string HTML = string.Format(Resource.StatementHTML, Resource.HeightScript,
                         string.Format(Resource.GCDQuestionTemplate, x.ToHTMLString(false), y.ToHTMLString(false)));
 
-                    string HTML2 = "";
-
                     // The answer is computed from the whole parts after ToProper, so it assumes x
                     // and y are whole numbers, which holds when GetMaxNumerator is 0.
                     var answer = (Fraction)Infra.LCM(x.ToProper().Whole, y.ToProper().Whole);
@@ -1343,7 +1328,7 @@ namespace PCLMath
                         Answer = "",
                         Try = "",
                         HTML = HTML,
-                        HTML2 = HTML2,
+                        HTML2 = "",
                         FractionAnswer = answer.ToJSON(),
                         HideFraction = ""
                     });
@@ -1484,11 +1469,10 @@ namespace PCLMath
 
                     // The statement is shown as a plain division x ÷ y, but the stored answer is
                     // the remainder, not the quotient the expression would evaluate to.
-                    PEntity entity = new FractionDivEntity((PEntity)new FractionSingleEntity{ Data = x },
-                        (PEntity)new FractionSingleEntity{ Data = y });
+                    PEntity entity = new FractionDivEntity(new FractionSingleEntity{ Data = x },
+                        new FractionSingleEntity{ Data = y });
 
                     string HTML = string.Format(Resource.StatementHTML, Resource.HeightScript, entity.ToHTMLString(true));
-                    string HTML2 = "";
 
                     result.Add(new QuizInfrastructure.StatementModel
                     {
@@ -1496,7 +1480,7 @@ namespace PCLMath
                         Answer = "",
                         Try = "",
                         HTML = HTML,
-                        HTML2 = HTML2,
+                        HTML2 = "",
                         FractionAnswer = remainder.ToJSON(),
                         HideFraction = ""
                     });

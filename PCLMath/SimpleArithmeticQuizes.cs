@@ -48,15 +48,13 @@ namespace PCLMath
     
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
                 
-                string html2 = "";
-                
                 questions.Add(new StatementModel()
                 {
                     StatementText = "",
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    HTML2 = "",
                     FractionAnswer = fracSol.ToJSON(),
                     HideFraction = ""
                 });
@@ -132,15 +130,13 @@ namespace PCLMath
 
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
 
-                string html2 = "";
-
                 questions.Add(new StatementModel()
                 {
                     StatementText = "",
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    HTML2 = "",
                     FractionAnswer = fracSol.ToJSON(),
                     HideFraction = ""
                 });
@@ -215,15 +211,13 @@ namespace PCLMath
 
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
 
-                string html2 = "";
-
                 questions.Add(new StatementModel()
                 {
                     StatementText = "",
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    HTML2 = "",
                     FractionAnswer = fracSol.ToJSON(),
                     HideFraction = ""
                 });
@@ -298,15 +292,13 @@ namespace PCLMath
 
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
 
-                string html2 = "";
-
                 questions.Add(new StatementModel()
                 {
                     StatementText = "",
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    HTML2 = "",
                     FractionAnswer = fracSol.ToJSON(),
                     HideFraction = ""
                 });
@@ -381,15 +373,13 @@ namespace PCLMath
 
                 string html1 = String.Format(Resource.StatementHTML, Resource.HeightScript, newPEntity.ToHTMLString(true));
 
-                string html2 = "";
-
                 questions.Add(new StatementModel()
                 {
                     StatementText = "",
                     Answer = "",
                     Try = "",
                     HTML = html1,
-                    HTML2 = html2,
+                    HTML2 = "",
                     FractionAnswer = fracSol.ToJSON(),
                     HideFraction = ""
                 });

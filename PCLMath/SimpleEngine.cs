@@ -31,7 +31,7 @@ namespace PCLMath
                 // The upper bound is exclusive, so factors range from min to max - 1.
                 int num = r.Next(rules.getminFactor(), rules.getmaxFactor());
                 // About half the terms become x while the shared limit has not been reached.
-                bool isVar = (varCount < rules.getsimilarVarCount()) ? ((r.Next(1, 100) > 50) ? true : false) : false;
+                bool isVar = (varCount < rules.getsimilarVarCount()) && (r.Next(1, 100) > 50);
                 // x terms store the chosen solution as their Value so numeric evaluation uses the
                 // real answer.
                 double val = isVar ? xVal : r.Next(1, rules.getmaxVar() + 1);
@@ -99,12 +99,10 @@ namespace PCLMath
             {
                 // The range has a single value, so this factor always equals getminFactor.
                 int num = r.Next(rules.getminFactor(), rules.getminFactor() + 1);
-                bool isVar = true;
-                double val = isVar ? variable : r.Next(rules.getminFactor(), rules.getmaxVar() + 1);
 
                 varCount++;
 
-                Member m = new Member() { Factor = num, isVariable = isVar, Value = val };
+                Member m = new Member() { Factor = num, isVariable = true, Value = variable };
                 right.Body.Add(m);
 
                 Operation o = new Operation() { operation = Constants.plus };

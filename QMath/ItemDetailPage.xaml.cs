@@ -71,7 +71,6 @@ namespace QMath
                     // with Sign, Whole, Numerator and Denominator.
                     JArray json = JsonConvert.DeserializeObject(item.FractionAnswer) as JArray;
                     JObject obj = json[0].Value<JObject>("frac");
-                    long intValue = (long)obj["Sign"];
 
                     Fraction checkFraction = new Fraction((long)obj["Sign"], (long)obj["Whole"], (long)obj["Numerator"], (long)obj["Denominator"]);
                     Fraction tryFraction = null;
