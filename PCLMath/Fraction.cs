@@ -174,16 +174,16 @@ namespace PCLMath
                 else
                     return new Fraction(1, 1, 0, 1);
             }
-            Fraction New = this.ToImproper();
+            Fraction improper = this.ToImproper();
             if (d.sign < 0)
             {
-                var i = New.Numerator;
-                New.Numerator = New.Denominator;
-                New.Denominator = i;
+                var i = improper.Numerator;
+                improper.Numerator = improper.Denominator;
+                improper.Denominator = i;
             }
             if (d.Numerator == 0)
                 for (int i = 0; i < d.Whole; i++)
-                    res = res * New;
+                    res = res * improper;
             else
                 res = (System.Convert.ToDecimal(System.Math.Pow(System.Convert.ToDouble(ToDecimal()), System.Convert.ToDouble(d.ToDecimal()))));
             return res;

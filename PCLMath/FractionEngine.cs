@@ -30,22 +30,22 @@ namespace PCLMath
         /// <returns></returns>
         public PEntity GenerateStatement2()
         {
-            FractionExpressionEntity ss = new FractionExpressionEntity();
+            FractionExpressionEntity statement = new FractionExpressionEntity();
 
             // ToList takes a snapshot first, because ReplaceWith changes the chain while this loop
             // runs.
-            foreach (var x in ss.GetEntityChain().Where(i => i.GetType() == typeof(VacantEntity)).ToList())
+            foreach (var x in statement.GetEntityChain().Where(i => i.GetType() == typeof(VacantEntity)).ToList())
             {
                 x.ReplaceWith(new FractionAddEntity());
             }
 
-            foreach (var x in ss.GetEntityChain().Where(i => i.GetType() == typeof(VacantEntity)).ToList())
+            foreach (var x in statement.GetEntityChain().Where(i => i.GetType() == typeof(VacantEntity)).ToList())
             {
                 // The second pass fills only the slots that the add entities left vacant.
                 x.ReplaceWith(new FractionSingleEntity() { Data = Infra.GetNextRandomFraction(_settings) });
             }
 
-            return ss;
+            return statement;
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace PCLMath
 
             bool firstrun = true;
 
-            List<KeyValuePair<TypeInfo, int>> fl;
+            List<KeyValuePair<TypeInfo, int>> candidates;
 
             PEntity superstatement = null;
             PEntity extensionstatement = null;
@@ -88,7 +88,7 @@ namespace PCLMath
                 while (weight > 0)
                 {
                     // Candidates must fit the remaining budget and lie in (lowbound, upperBound].
-                    fl = Infra
+                    candidates = Infra
                         .EngineCache.EntityWeight
                         .Where(    e => 
                                     e.Value <= weight
@@ -99,14 +99,14 @@ namespace PCLMath
                         .OrderByDescending(x => x.Value)
                         .ToList();
 
-                    // The same index is reused below, and is only used when fl has items.
-                    randomseek = Infra.rnd.Next(0, fl.Count());
+                    // The same index is reused below, and is only used when candidates has items.
+                    randomseek = Infra.rnd.Next(0, candidates.Count());
 
                     //we create random one item
                     if (superstatement == null)
                     {
-                        var qq = fl.ElementAt(randomseek);
-                        superstatement = (PEntity) Activator.CreateInstance(qq.Key.AsType());
+                        var picked = candidates.ElementAt(randomseek);
+                        superstatement = (PEntity) Activator.CreateInstance(picked.Key.AsType());
                         weight -= superstatement.GetWeight();
 
                     }
@@ -121,12 +121,12 @@ namespace PCLMath
 
                         firstrun = !firstrun;
 
-                        var innerd = items.First();     //go get the first 
+                        var slot = items.First();     //go get the first 
 
-                        if (fl.Any())
+                        if (candidates.Any())
                         {
-                            var qq = fl.ElementAt(randomseek);
-                            extensionstatement = (PEntity) Activator.CreateInstance(qq.Key.AsType());
+                            var picked = candidates.ElementAt(randomseek);
+                            extensionstatement = (PEntity) Activator.CreateInstance(picked.Key.AsType());
                             if (extensionstatement is FractionDivEntity)
                             {
                                 if (_settings.GetBeautifulDivision()) { /*do nothing*/}
@@ -134,8 +134,8 @@ namespace PCLMath
 
                             // Carrying IsExponent over keeps an exponent slot an exponent slot
                             // after the replacement.
-                            extensionstatement.IsExponent = innerd.IsExponent;   //pass the exponent property to the next instance
-                            innerd.ReplaceWith(extensionstatement);
+                            extensionstatement.IsExponent = slot.IsExponent;   //pass the exponent property to the next instance
+                            slot.ReplaceWith(extensionstatement);
                             weight = weight - extensionstatement.GetWeight();
                         }
                         else

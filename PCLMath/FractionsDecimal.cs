@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 
 namespace PCLMath
 {
-    #region AddSENSES
+    #region Add settings
     /// <summary>
     /// Settings for decimal add/subtract exercises: two members, no negatives, whole parts 1 to 50.
     /// </summary>
@@ -153,7 +153,7 @@ namespace PCLMath
 
     #endregion
 
-    #region MulDivSENSES
+    #region MulDiv settings
     /// <summary>
     /// Decimal multiply/divide settings, with "beautiful division" switched on and a larger
     /// denominator limit.

@@ -133,7 +133,7 @@ namespace PCLMath
     }
     #endregion
 
-    #region exp03SENSES
+    #region Exp03 settings
     /// <summary>
     /// Exponent settings with whole parts up to 3 and no negatives; the subclass below enables
     /// negatives.
@@ -318,18 +318,18 @@ namespace PCLMath
                     continue;
                 }
 
-                var wtf = String.Format(Resource.StatementHTML, Resource.HeightScript, statement.ToHTMLString(true));
+                var html = String.Format(Resource.StatementHTML, Resource.HeightScript, statement.ToHTMLString(true));
 
                 // Identical rendered HTML is rejected and retried, so all ten questions differ;
                 // with a small value range this can keep looping.
-                if (ret.Any(it => it.HTML == wtf))
+                if (ret.Any(it => it.HTML == html))
                 {
                     i--;
                     continue;
                 }
 
                 ret.Add(new QuizInfrastructure.StatementModel()
-                { StatementText = "", Answer = "", Try = "", HTML = wtf, HTML2 = "", FractionAnswer = fr.ToJSON(), HideFraction = "" });
+                { StatementText = "", Answer = "", Try = "", HTML = html, HTML2 = "", FractionAnswer = fr.ToJSON(), HideFraction = "" });
             }
             return ret;
         }

@@ -29,12 +29,12 @@ namespace PCLMath
             // and d.
             Fraction A=0, B=0, C=0;
             
-            bool isEvil;
+            bool redraw;
 
 
             do
             {
-                isEvil = false;
+                redraw = false;
                 a = Infra.GetNextRandomFraction(_settings);
                 c = Infra.GetNextRandomFraction(_settings);
 
@@ -49,10 +49,10 @@ namespace PCLMath
                 d.IsVariable = true;
 
                 // A zero a or q would make the leading coefficient zero and break the reduce
-                // division. continue re-tests isEvil and draws again.
+                // division. continue re-tests redraw and draws again.
                 if (a.EqualsTo(0) || q.EqualsTo(0))
                 {
-                    isEvil = true;
+                    redraw = true;
                     continue;
                 }
 
@@ -71,16 +71,16 @@ namespace PCLMath
                     C = (b * p)/(a*q);
                 }
             }
-            while (isEvil);
+            while (redraw);
 
-            QuadraticEquationEntity ss = new QuadraticEquationEntity(A,B,C);
+            QuadraticEquationEntity statement = new QuadraticEquationEntity(A,B,C);
 
-            ss.Answers = new List<Fraction>();
+            statement.Answers = new List<Fraction>();
             // The answers are the roots c and d, in that order.
-            ss.Answers.Add(c);
-            ss.Answers.Add(d);
+            statement.Answers.Add(c);
+            statement.Answers.Add(d);
 
-            return ss;
+            return statement;
         }
 
     }

@@ -414,16 +414,16 @@ namespace PCLMath
 
                     // HTML shows the statement through ToHTMLString, and HTML2 holds a second
                     // rendering through ToHTMLString2.
-                    string x = string.Format(Resource.StatementHTML, Resource.HeightScript, entity.ToHTMLString(true));
-                    string y = string.Format(Resource.StatementHTML, Resource.HeightScript, entity.ToHTMLString2(false));
+                    string html = string.Format(Resource.StatementHTML, Resource.HeightScript, entity.ToHTMLString(true));
+                    string html2 = string.Format(Resource.StatementHTML, Resource.HeightScript, entity.ToHTMLString2(false));
 
                     result.Add(new QuizInfrastructure.StatementModel
                     {
                         StatementText = "",
                         Answer = "",
                         Try = "",
-                        HTML = x,
-                        HTML2 = y,
+                        HTML = html,
+                        HTML2 = html2,
                         FractionAnswer = answer.ToJSON()
                     });
                 }
@@ -737,14 +737,14 @@ namespace PCLMath
                         continue;
                     }
 
-                    string x = string.Format(Resource.StatementHTML, Resource.HeightScript, entity.ToHTMLString(true));
+                    string html = string.Format(Resource.StatementHTML, Resource.HeightScript, entity.ToHTMLString(true));
 
                     result.Add(new QuizInfrastructure.StatementModel
                     {
                         StatementText = "",
                         Answer = "",
                         Try = "",
-                        HTML = x,
+                        HTML = html,
                         HTML2 = "",
                         FractionAnswer = answer.ToJSON(),
                         HideFraction = ""

@@ -137,7 +137,7 @@ namespace QMath
                 // Two fraction inputs compared with the expected list in any order.
                 if (!string.IsNullOrEmpty(item.MultiFracAnswer))
                 {
-                    bool boolBool = true;
+                    bool allMatch = true;
                     List<Fraction> resFractions = JsonConvert.DeserializeObject<List<Fraction>>(item.MultiFracAnswer);
                     List<Fraction> tryList = new List<Fraction>();
                     Fraction fr1 = FractionService.FractionValue(item.W1, item.D1, item.N1);
@@ -192,13 +192,13 @@ namespace QMath
                                     if (!resFractions[i].EqualsTo(tryList[i]))
                                     {
                                         item.AnswerQuality = "X";
-                                        boolBool = false;
+                                        allMatch = false;
                                         break;
                                     }
                                 }
-                                // boolBool is reset so the next statement starts from true.
-                                item.AnswerQuality = boolBool == false ? "X" : "V";
-                                boolBool = true;
+                                // allMatch is reset so the next statement starts from true.
+                                item.AnswerQuality = allMatch == false ? "X" : "V";
+                                allMatch = true;
                             }
                         }
                     }
